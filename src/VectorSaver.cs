@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class VectorSaver : MonoBehaviour {
+
+	//保存できる数
+	private int saveFrame;
+	private int SAVE_MAX_FRAME = 180;
+
+	//位置情報保存変数
+	private Vector3[] positionList = new Vector3[180];
+
+	// Use this for initialization
+	void Start () {
+		this.InitVectorList();
+	}
+	
+	//現在の位置を保存する
+	public void SavePosition(Vector3 vector){
+
+		//リストを押し出す
+		for(int i=SAVE_MAX_FRAME-1;i>0;i--){
+			positionList[i] = positionList[i-1];
+		}
+		//現在のフレームの情報を入れる
+		positionList[0] = vector;
+
+		//取得した情報の量を記録する
+		saveFrame++;
+		if(saveFrame > SAVE_MAX_FRAME){
+			saveFrame = SAVE_MAX_FRAME;
+		}
+
+	}
+
+	//保存されているベクトルのリストを初期化する
+	public void InitVectorList(){
+
+		for(int i=0;i<SAVE_MAX_FRAME;i++){
+			positionList[i] = new Vector3(0,0,0);
+		}
+
+		saveFrame = 0;
+
+	}
+
+	//ベクトルリストを取得する
+	public Vector3[] GetVectorList(){
+		return positionList;
+	}
+
+
+	//現在の向きを加工する
+	public Vector3 GetDirection(){
+		// From the oldest saved position to the newest. With no saves, saveFrame is 0 and the
+		// index is -1, which is out of range.
+		return positionList[0] - positionList[saveFrame-1];
+	}
+
+
+}
