@@ -172,9 +172,9 @@ public class pinSpawner : MonoBehaviour {
 		gatterlane.GetComponent<gatterSafe>().SetGatterSafePos(distance);
 		
 		PinWallMAX.x = PinSetPos.x + i*(standardRate*0.5f) + 5.0f;
-		// k is the count placed in the last row, so the left edge follows a partial last row. Each
-		// wall is 5 units outside the pins.
-		PinWallMIN.x = PinSetPos.x + i*(standardRate*0.5f) - standardRate*k - 5.0f;
+		// The left wall mirrors the right one: a partial last row fills from the right, so the full
+		// rows give the left edge. Each wall is 5 units outside the pins.
+		PinWallMIN.x = PinSetPos.x + i*(standardRate*0.5f) - standardRate*i - 5.0f;
 		PinWallMAX.y = 5.0f;
 		PinWallMIN.y = -5.0f;
 		PinWallMAX.z = PinSetPos.z + height + 5.0f;
