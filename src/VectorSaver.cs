@@ -51,9 +51,9 @@ public class VectorSaver : MonoBehaviour {
 
 	//現在の向きを加工する
 	public Vector3 GetDirection(){
-		// From the oldest saved position to the newest. With no saves, saveFrame is 0 and the
-		// index is -1, which is out of range.
-		return positionList[0] - positionList[saveFrame-1];
+		// From the oldest saved position to the newest. With no saves, the newest stands for the
+		// oldest and the direction is zero.
+		return positionList[0] - positionList[Mathf.Max(saveFrame-1,0)];
 	}
 
 

@@ -161,9 +161,9 @@ public class pinSpawner : MonoBehaviour {
 
 		}
 
-		// height still holds the last placed row, so this is the Z of the back row, which the ball
-		// must pass to start a throw.
-		fPosZ_LastColum = PinSetPos.z + height;
+		// height still holds the last placed row, so this is the world Z of the back row, which the
+		// ball must pass to start a throw.
+		fPosZ_LastColum = PinSetPos.z + height + this.transform.position.z;
 
 		// i has been incremented past the last row here, so the distance counts one row more than
 		// was placed.

@@ -106,6 +106,15 @@ public class GameTests {
 		Assert.Equal(Vector3.zero, ball.GetComponent<Rigidbody>().velocity);
 		Assert.Equal("UserScore : 0", Shown("score"));
 		Assert.Equal(10, Spawner.GetStandPins());
+
+		// With the spawner away from the origin, a ball short of its pins starts no throw.
+		Program.Build(10);
+		GameObject.Find("pinSpawner").transform.position = new Vector3(0, 0, 30);
+		Engine.Step();
+		ball = Find<Transform>("ball");
+		ball.position = new Vector3(0, 0, 10);
+		Run(300);
+		Near(0, 0, 10, ball.position);
 	}
 
 	[Fact]
@@ -165,6 +174,7 @@ public class GameTests {
 		Assert.Equal(new Vector3(200 - 21, 0, 0), saver.GetDirection());
 		saver.InitVectorList();
 		Assert.All(saver.GetVectorList(), v => Assert.Equal(Vector3.zero, v));
+		Assert.Equal(Vector3.zero, saver.GetDirection());
 		saver.SavePosition(new Vector3(5, 0, 0));
 		saver.SavePosition(new Vector3(7, 1, 0));
 		Assert.Equal(new Vector3(2, 1, 0), saver.GetDirection());
