@@ -109,7 +109,7 @@ public class GameTests {
 
 		// With the spawner away from the origin, a ball short of its pins starts no throw.
 		Program.Build(10);
-		GameObject.Find("pinSpawner").transform.position = new Vector3(0, 0, 30);
+		Spawner.transform.position = new Vector3(0, 0, 30);
 		Engine.Step();
 		ball = Find<Transform>("ball");
 		ball.position = new Vector3(0, 0, 10);
