@@ -142,7 +142,7 @@ public class pinSpawner : MonoBehaviour {
 					break;
 				}
 
-				GameObject pinChild = Instantiate(pinPrefab) as GameObject;	//子プレハブ
+				GameObject pinChild = Instantiate(pinPrefab);	//子プレハブ
 				pinChild.transform.parent = this.transform;	//親子関係の構築
 				
 				
