@@ -45,9 +45,6 @@ public class UIController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		//反転に使う
-		bool b = true;
-
 		//ボタンたちの操作内容を決める
 		menuOpenButton.onClick
 			.AddListener(optionController.ShowWidget);
@@ -67,7 +64,7 @@ public class UIController : MonoBehaviour {
 
 		// Flipped here because ControlGatterLane flips it again, so the Inspector value is the one
 		// applied at start.
-		gatterOnOff ^= b;
+		gatterOnOff = !gatterOnOff;
 		ControlGatterLane();
 
 	}
@@ -90,10 +87,8 @@ public class UIController : MonoBehaviour {
 	//ガターゾーンの表記を切り替える
 	private void ControlGatterLane(){
 
-		bool b = true;
-
 		// Each call toggles the shown state and applies it to the lane object.
-		gatterOnOff ^= b;
+		gatterOnOff = !gatterOnOff;
 
 		gatterLane.SetActive(gatterOnOff);
 
