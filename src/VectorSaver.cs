@@ -4,10 +4,10 @@ public class VectorSaver : MonoBehaviour {
 
 	//保存できる数
 	private int saveFrame;
-	private int SAVE_MAX_FRAME = 180;
+	private const int SAVE_MAX_FRAME = 180;
 
 	//位置情報保存変数
-	private Vector3[] positionList = new Vector3[180];
+	private Vector3[] positionList = new Vector3[SAVE_MAX_FRAME];
 
 	// Use this for initialization
 	void Start () {
@@ -36,7 +36,7 @@ public class VectorSaver : MonoBehaviour {
 	public void InitVectorList(){
 
 		for(int i=0;i<SAVE_MAX_FRAME;i++){
-			positionList[i] = new Vector3(0,0,0);
+			positionList[i] = Vector3.zero;
 		}
 
 		saveFrame = 0;
