@@ -368,17 +368,17 @@ public class pinSpawner : MonoBehaviour {
 	
 	//X座標について
 	private bool CheckXLine(float x){
-		return (x > PinWallMAX.x || x < PinWallMIN.x) ? true:false;
+		return x > PinWallMAX.x || x < PinWallMIN.x;
 	}
 	
 	//Y座標について
 	private bool CheckYLine(float y){
-		return (y > PinWallMAX.y || y < PinWallMIN.y) ? true:false;
+		return y > PinWallMAX.y || y < PinWallMIN.y;
 	}
 	
 	//Z座標について
 	private bool CheckZLine(float z){
-		return (z > PinWallMAX.z || z < PinWallMIN.z) ? true:false;
+		return z > PinWallMAX.z || z < PinWallMIN.z;
 	}
 
 }
